@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AssemblyCommonTypes;
 using DataBaseLib;
 using UnityEngine;
 using Utils;

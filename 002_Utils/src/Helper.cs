@@ -324,7 +324,7 @@ namespace Utils
                 return !list.Any();
         }
 
-        public static float Interpolate(float alpha, float x1, float x2)
+        public static float Interpolate(this float alpha, float x1, float x2)
         {
             return x2 * alpha + x1 * (1 - alpha);
         }

@@ -26,7 +26,11 @@ namespace Utils
     public enum MoveableProcessType
     {
         StartProcess = 1,
-        SkipProcess = 2
+        SkipProcess = 2,
+        Immediately = SkipProcess,
+        ForUrgent = SkipProcess,
+        ForNormal = StartProcess,
+        Priority = StartProcess
     }
 
     public interface IProcessStatus
