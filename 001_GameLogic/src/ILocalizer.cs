@@ -1,0 +1,9 @@
+using DataBaseLib;
+
+namespace GameLogic
+{
+    public interface ILocalizer
+    {
+        string GetLocalizedText(LocalizedTextType type);
+    }
+}
