@@ -73,6 +73,13 @@ namespace UnityEngine
             return new Vector3(unrotated.x / localScale.x, unrotated.y / localScale.y, unrotated.z / localScale.z);
         }
 
+        public int childCount { get { return Children.Count; } }
+
+        public Transform GetChild(int index)
+        {
+            return Children[index];
+        }
+
         /// <summary>
         /// A child by name or by a path of names; a missing child is made blank under its parent.
         /// </summary>
