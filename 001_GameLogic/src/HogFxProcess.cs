@@ -73,6 +73,9 @@ namespace GameLogic
         }
     }
 
+    /// <summary>
+    /// The set's items still shown play their match.
+    /// </summary>
     public class PickHogFxProcess : FxProcess
     {
         public readonly List<ItemProgress> Items;

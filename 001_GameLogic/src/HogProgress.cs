@@ -273,7 +273,7 @@ namespace GameLogic
                 record = new ItemQueueRecord(items[0]);
                 QueueRecordList.Add(record);
             }
-            Add(new PickHogFxProcess(items, record));
+            Add(new PickHogFxProcess(items.Where(item => item.Visible).ToList(), record));
             if (GameplayMode == GameplayMode.Normal)
             {
                 foreach (var item in items)
