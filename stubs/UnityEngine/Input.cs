@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: input and time. The host (the example) sets the mouse, the
+// Stand-in for the Unity engine: input, time and the application. The host (the example) sets the mouse, the
 // button, a key and the frame's delta time through the members marked as the host's side.
 using System.Collections.Generic;
 
@@ -40,6 +40,17 @@ namespace UnityEngine
             Button = PendingButton;
             Keys = PendingKeys;
             PendingKeys = new HashSet<KeyCode>();
+        }
+    }
+
+    public static class Application
+    {
+        /// <summary>The host's side: whether the game asked to quit.</summary>
+        public static bool QuitRequested { get; private set; }
+
+        public static void Quit()
+        {
+            QuitRequested = true;
         }
     }
 

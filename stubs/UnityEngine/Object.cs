@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -141,6 +142,19 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
+        }
+
+        /// <summary>
+        /// Calls the method of that name, public or not, on every MonoBehaviour of the object.
+        /// </summary>
+        public void SendMessage(string methodName)
+        {
+            foreach (var behaviour in gameObject.GetComponents<MonoBehaviour>().ToList())
+            {
+                var method = behaviour.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (method != null)
+                    method.Invoke(behaviour, null);
+            }
         }
 
         protected override void OnDestroyObject()
