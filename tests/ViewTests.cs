@@ -67,7 +67,10 @@ public class ViewTests : IStateMachine, IHogState, ILocalizer
         Start(1);
         var lower = Progress.ItemProgressList.First(i => i.Layer == 0);
         var upper = Progress.ItemProgressList.First(i => i.Layer == 1);
+        lower.Position = new Vector3(-900f, -300f, 0f);
         upper.Position = lower.Position;
+        foreach (var other in Progress.ItemProgressList.Except(new[] { lower, upper }))
+            other.Position = new Vector3(600f, 200f, 0f);
         Grid.Init();
         var lowerRender = Grid.GetItem(lower);
         var upperRender = Grid.GetItem(upper);

@@ -31,6 +31,14 @@ namespace UnityEngine
             if (obj != null)
                 obj.OnDestroyObject();
         }
+
+        /// <summary>
+        /// The components of that type on the active objects.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return GameObject.All.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>()).ToArray();
+        }
     }
 
     public class GameObject : Object
