@@ -8,11 +8,11 @@ using Xunit;
 
 public class ControlTests : HogDragController.IListener, IStateMachine, IHogState, ILocalizer
 {
-    public void StartHog(Index2<LevelSet> levelIndex) { }
-    public void ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
-    public void HideTooltipPanel() { }
-    public void SyncScore() { }
-    public string GetLocalizedText(LocalizedTextType type) { return type.ToString(); }
+    void IStateMachine.StartHog(Index2<LevelSet> levelIndex) { }
+    void IStateMachineShowTooltipPanel.ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
+    void IStateMachineShowTooltipPanel.HideTooltipPanel() { }
+    void IHogState.SyncScore() { }
+    string ILocalizer.GetLocalizedText(LocalizedTextType type) { return type.ToString(); }
 
     readonly List<string> Calls = new List<string>();
     XVector3<HogCenterLinearSpace3> LastPosition;
@@ -21,14 +21,14 @@ public class ControlTests : HogDragController.IListener, IStateMachine, IHogStat
     bool Draggable = true;
     bool Enabled = true;
 
-    public void OnDragProcess(ItemProgressRender render, XVector3<HogCenterLinearSpace3> position) { Calls.Add("drag"); LastPosition = position; }
-    public void OnDragEnd(ItemProgressRender render, XVector3<HogCenterLinearSpace3> position) { Calls.Add("end"); Assert.Equal(LastPosition.X, position.X); }
-    public void OnClick(ItemProgressRender render) { Calls.Add("click"); }
-    public void OnClickUndragable(ItemProgressRender render) { Calls.Add("undraggable"); }
-    public Maybe<ItemProgressRender> GetItemProgressRender(XVector2<RealScreenSpace> mousePosition) { return Under; }
-    public bool CanDragAndClick(ItemProgressRender render) { return Draggable; }
-    public bool OnlyClick(ItemProgressRender render) { return Only; }
-    public bool EnableDrag() { return Enabled; }
+    void HogDragController.IListener.OnDragProcess(ItemProgressRender render, XVector3<HogCenterLinearSpace3> position) { Calls.Add("drag"); LastPosition = position; }
+    void HogDragController.IListener.OnDragEnd(ItemProgressRender render, XVector3<HogCenterLinearSpace3> position) { Calls.Add("end"); Assert.Equal(LastPosition.X, position.X); }
+    void HogDragController.IListener.OnClick(ItemProgressRender render) { Calls.Add("click"); }
+    void HogDragController.IListener.OnClickUndragable(ItemProgressRender render) { Calls.Add("undraggable"); }
+    Maybe<ItemProgressRender> HogDragController.IListener.GetItemProgressRender(XVector2<RealScreenSpace> mousePosition) { return Under; }
+    bool HogDragController.IListener.CanDragAndClick(ItemProgressRender render) { return Draggable; }
+    bool HogDragController.IListener.OnlyClick(ItemProgressRender render) { return Only; }
+    bool HogDragController.IListener.EnableDrag() { return Enabled; }
 
     HogDragController Drag;
     Vector3 ItemPoint;

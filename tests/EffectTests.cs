@@ -7,11 +7,11 @@ using Xunit;
 
 public class EffectTests : IStateMachine, IHogState, ILocalizer
 {
-    public void StartHog(Index2<LevelSet> levelIndex) { }
-    public void ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
-    public void HideTooltipPanel() { }
-    public void SyncScore() { }
-    public string GetLocalizedText(LocalizedTextType type) { return type.ToString(); }
+    void IStateMachine.StartHog(Index2<LevelSet> levelIndex) { }
+    void IStateMachineShowTooltipPanel.ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
+    void IStateMachineShowTooltipPanel.HideTooltipPanel() { }
+    void IHogState.SyncScore() { }
+    string ILocalizer.GetLocalizedText(LocalizedTextType type) { return type.ToString(); }
 
     HogProgress Progress;
     HogGridManager Grid;

@@ -14,10 +14,10 @@ public class ModelTests : IStateMachine, IHogState
     readonly Data Data = new Data();
     ProfileManager ProfileManager;
 
-    public void StartHog(Index2<LevelSet> levelIndex) { Started.Add(levelIndex); }
-    public void ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
-    public void HideTooltipPanel() { }
-    public void SyncScore() { SyncCount++; }
+    void IStateMachine.StartHog(Index2<LevelSet> levelIndex) { Started.Add(levelIndex); }
+    void IStateMachineShowTooltipPanel.ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
+    void IStateMachineShowTooltipPanel.HideTooltipPanel() { }
+    void IHogState.SyncScore() { SyncCount++; }
 
     HogProgress Start(int sublevel, GameplayMode mode = GameplayMode.Normal)
     {
