@@ -6,14 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ControlTests : HogDragController.IListener, IStateMachine, IHogState, ILocalizer
+public class ControlTests : TestLevel, HogDragController.IListener
 {
-    void IStateMachine.StartHog(Index2<LevelSet> levelIndex) { }
-    void IStateMachineShowTooltipPanel.ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
-    void IStateMachineShowTooltipPanel.HideTooltipPanel() { }
-    void IHogState.SyncScore() { }
-    string ILocalizer.GetLocalizedText(LocalizedTextType type) { return type.ToString(); }
-
     readonly List<string> Calls = new List<string>();
     XVector3<HogCenterLinearSpace3> LastPosition;
     Maybe<ItemProgressRender> Under;
@@ -35,18 +29,12 @@ public class ControlTests : HogDragController.IListener, IStateMachine, IHogStat
 
     void StartDrag(bool enableDrag)
     {
-        Object.Destroy(GameObject.Find("HogCenter"));
-        PlayerPrefs.DeleteAll();
-        var data = new Data();
-        var profileManager = new ProfileManager(new ApplicationConfig(Data.Load("ApplicationConfig")), data.LevelDatabase);
-        var progress = new HogProgress(data.LevelDatabase.GetStartSettings(new Index2<LevelSet>(1, 1)), GameplayMode.Normal, data.ItemDatabase, profileManager, this, this);
-        var scene = new HogSceneHierarchy();
-        var grid = new HogGridManager(this, new AssetBundleManager(), this, progress, scene);
-        grid.Init();
-        var render = grid.Traverse().First();
+        StartBoard(1);
+        Grid.Init();
+        var render = Grid.Traverse().First();
         Under = render.ToMaybe();
-        ItemPoint = scene.Camera.WorldToScreenPoint(scene.HogCenter.transform.TransformPoint(render.Position.Vector3));
-        Drag = new HogDragController(scene, RestrictionHogMode.HogNoRestriction) { EnableDrag = enableDrag };
+        ItemPoint = Scene.Camera.WorldToScreenPoint(Scene.HogCenter.transform.TransformPoint(render.Position.Vector3));
+        Drag = new HogDragController(Scene, RestrictionHogMode.HogNoRestriction) { EnableDrag = enableDrag };
         Drag.SetListener(this);
         Frame(ItemPoint, false);
     }

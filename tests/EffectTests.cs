@@ -5,30 +5,15 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class EffectTests : IStateMachine, IHogState, ILocalizer
+public class EffectTests : TestLevel
 {
-    void IStateMachine.StartHog(Index2<LevelSet> levelIndex) { }
-    void IStateMachineShowTooltipPanel.ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
-    void IStateMachineShowTooltipPanel.HideTooltipPanel() { }
-    void IHogState.SyncScore() { }
-    string ILocalizer.GetLocalizedText(LocalizedTextType type) { return type.ToString(); }
-
-    HogProgress Progress;
-    HogGridManager Grid;
     HogFxManager Fx;
 
     void Start(int sublevel)
     {
-        Object.Destroy(GameObject.Find("HogCenter"));
-        PlayerPrefs.DeleteAll();
-        var data = new Data();
-        var profileManager = new ProfileManager(new ApplicationConfig(Data.Load("ApplicationConfig")), data.LevelDatabase);
-        var settings = data.LevelDatabase.GetStartSettings(new Index2<LevelSet>(1, sublevel));
-        var scene = new HogSceneHierarchy();
-        Progress = new HogProgress(settings, GameplayMode.Normal, data.ItemDatabase, profileManager, this, this);
-        Grid = new HogGridManager(this, new AssetBundleManager(), this, Progress, scene);
-        Fx = new HogFxManager(Grid, LoseWindowPanelGui.Find(this), WinWindowPanelGui.Find(profileManager, this), new FireworkManager(scene.HogCenter, -18), ZtmlPanelGui.Find(),
-            InstructionWindowPanelGui.Find(settings, GameplayMode.Normal, this), ScoreContainerGui.Find(scene, this), new PipelineController(Progress, Grid.PipelineGameobject));
+        StartBoard(sublevel);
+        Fx = new HogFxManager(Grid, LoseWindowPanelGui.Find(this), WinWindowPanelGui.Find(ProfileManager, this), new FireworkManager(Scene.HogCenter, -18), ZtmlPanelGui.Find(),
+            InstructionWindowPanelGui.Find(Progress.StartSettings, GameplayMode.Normal, this), ScoreContainerGui.Find(Scene, this), new PipelineController(Progress, Grid.PipelineGameobject));
         Run(Progress.FxProcessQueue.Count);
         Progress.HideInstruction();
     }

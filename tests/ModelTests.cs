@@ -7,23 +7,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class ModelTests : IStateMachine, IHogState
+public class ModelTests : TestLevel
 {
-    readonly List<Index2<LevelSet>> Started = new List<Index2<LevelSet>>();
-    int SyncCount;
-    readonly Data Data = new Data();
-    ProfileManager ProfileManager;
-
-    void IStateMachine.StartHog(Index2<LevelSet> levelIndex) { Started.Add(levelIndex); }
-    void IStateMachineShowTooltipPanel.ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
-    void IStateMachineShowTooltipPanel.HideTooltipPanel() { }
-    void IHogState.SyncScore() { SyncCount++; }
-
     HogProgress Start(int sublevel, GameplayMode mode = GameplayMode.Normal)
     {
-        PlayerPrefs.DeleteAll();
-        ProfileManager = new ProfileManager(new ApplicationConfig(Data.Load("ApplicationConfig")), Data.LevelDatabase);
-        var progress = new HogProgress(Data.LevelDatabase.GetStartSettings(new Index2<LevelSet>(1, sublevel)), mode, Data.ItemDatabase, ProfileManager, this, this);
+        var progress = StartProgress(sublevel, mode);
         progress.HideInstruction();
         progress.FxProcessQueue.Clear();
         return progress;
@@ -116,6 +104,18 @@ public class ModelTests : IStateMachine, IHogState
             Assert.Equal(LevelDatabase.ToString(ProfileManager.CurrentProfile.LevelIndex), PlayerPrefs.GetString("LevelIndex", ""));
         }
         Assert.Equal(new Index2<LevelSet>(1, 1), Data.LevelDatabase.GetNextLevelIndex(new Index2<LevelSet>(1, 7)));
+    }
+
+    [Fact]
+    public void TheCheatMatchesEveryRemainingSet()
+    {
+        var progress = Start(7);
+        ClickSet(progress, FindSet(progress, 0));
+        Steps(progress);
+        progress.MatchAll();
+        Assert.Equal(HogProgress.StateType.Win, progress.State);
+        Assert.Equal(3 * HogProgress.MatchPoints, progress.Score);
+        Assert.Equal(6, Steps(progress).OfType<BurstBubbleFxProcess>().Count());
     }
 
     [Fact]

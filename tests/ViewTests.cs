@@ -4,29 +4,8 @@ using GameLogic;
 using UnityEngine;
 using Xunit;
 
-public class ViewTests : IStateMachine, IHogState, ILocalizer
+public class ViewTests : TestLevel
 {
-    void IStateMachine.StartHog(Index2<LevelSet> levelIndex) { }
-    void IStateMachineShowTooltipPanel.ShowTooltipPanel(LocalizedTextType type, GameObject gameObject) { }
-    void IStateMachineShowTooltipPanel.HideTooltipPanel() { }
-    void IHogState.SyncScore() { }
-    string ILocalizer.GetLocalizedText(LocalizedTextType type) { return type.ToString(); }
-
-    HogProgress Progress;
-    HogSceneHierarchy Scene;
-    HogGridManager Grid;
-
-    void Start(int sublevel, GameplayMode mode = GameplayMode.Normal)
-    {
-        Object.Destroy(GameObject.Find("HogCenter"));
-        PlayerPrefs.DeleteAll();
-        var data = new Data();
-        var profileManager = new ProfileManager(new ApplicationConfig(Data.Load("ApplicationConfig")), data.LevelDatabase);
-        Progress = new HogProgress(data.LevelDatabase.GetStartSettings(new Index2<LevelSet>(1, sublevel)), mode, data.ItemDatabase, profileManager, this, this);
-        Scene = new HogSceneHierarchy();
-        Grid = new HogGridManager(this, new AssetBundleManager(), this, Progress, Scene);
-    }
-
     Vector3 ScreenPoint(ItemProgressRender render)
     {
         return Scene.Camera.WorldToScreenPoint(Scene.HogCenter.transform.TransformPoint(render.Position.Vector3));
@@ -46,7 +25,7 @@ public class ViewTests : IStateMachine, IHogState, ILocalizer
     [Fact]
     public void InitMakesOneRenderPerItemSharingOneMaterialPerAtlas()
     {
-        Start(3);
+        StartBoard(3);
         Grid.Init();
         Assert.Equal(Progress.ItemProgressList.Count, Grid.GetCount());
         Assert.Equal(Progress.ItemProgressList, Grid.Traverse().Select(r => r.ItemProgress));
@@ -64,7 +43,7 @@ public class ViewTests : IStateMachine, IHogState, ILocalizer
     [Fact]
     public void ARayFindsTheNearestItemUnderItsScreenPoint()
     {
-        Start(1);
+        StartBoard(1);
         var lower = Progress.ItemProgressList.First(i => i.Layer == 0);
         var upper = Progress.ItemProgressList.First(i => i.Layer == 1);
         lower.Position = new Vector3(-900f, -300f, 0f);
@@ -86,7 +65,7 @@ public class ViewTests : IStateMachine, IHogState, ILocalizer
     [Fact]
     public void ShowAtStartSlidesInFromTwiceTheDistanceAndFlyAwayLeavesToThreeTimes()
     {
-        Start(1);
+        StartBoard(1);
         Grid.Init();
         var render = Grid.Traverse().First();
         var position = render.ItemProgress.Position;
@@ -108,7 +87,7 @@ public class ViewTests : IStateMachine, IHogState, ILocalizer
     [Fact]
     public void TheConveyorRunsOnlyInGameplay()
     {
-        Start(1, GameplayMode.Expert);
+        StartBoard(1, GameplayMode.Expert);
         Assert.True(Grid.PipelineGameobject.Active);
         var pipeline = new PipelineController(Progress, Grid.PipelineGameobject);
         var belt = Grid.PipelineGameobject.Conveyer.transform.Find("conveyer_01").GetComponent<Animator>();
@@ -123,7 +102,7 @@ public class ViewTests : IStateMachine, IHogState, ILocalizer
         pipeline.OnUpdate();
         Assert.Equal(0f, gear.speed);
 
-        Start(1);
+        StartBoard(1);
         Assert.False(Grid.PipelineGameobject.Active);
     }
 }
