@@ -72,6 +72,7 @@ public class ModelTests : TestLevel
             var blockers = items.Where(i => i.Scale.x == 400f).ToList();
             Assert.Equal(settings.BlockerHogMode == BlockerHogMode.BlockerOn ? 3 : 0, blockers.Count);
             Assert.All(blockers, b => Assert.True(b.Layer < blockers.Count));
+            Assert.True(groupItems.Min(i => i.Layer) > items.Where(i => !i.ItemInfo.Pickable && !i.Star).Select(i => i.Layer).DefaultIfEmpty(-1).Max());
             Assert.Equal(Enumerable.Range(0, items.Count), items.Select(i => i.Layer).OrderBy(l => l));
             Assert.Equal(Enumerable.Range(0, items.Count), items.Select(i => i.Index));
             var boxes = progress.RestrictionArray.Select(b => b.ItemTemplate).ToList();

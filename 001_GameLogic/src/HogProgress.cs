@@ -125,7 +125,7 @@ namespace GameLogic
 
             var layerList = ItemProgressList.Except(blockerList).ToList();
             layerList.Shuffle(Random);
-            foreach (var pair in blockerList.Concat(layerList).TraverseWithIndex())
+            foreach (var pair in blockerList.Concat(layerList.OrderBy(item => item.ItemInfo.Pickable || item.Star)).TraverseWithIndex())
                 pair.Object.Layer = pair.Index;
         }
 
