@@ -296,11 +296,7 @@ namespace GameLogic
                 if (HintGroup == group)
                     StopHintFlash();
                 foreach (var index in RestrictionArray.TraverseIndex().Where(index => RestrictionArray[index].Group == group).ToList())
-                {
-                    Add(new HideRestrictionHogFxProcess(index));
-                    SetNextGroup(RestrictionArray[index]);
-                    Add(new ShowRestrictionHogFxProcess(index, RestrictionArray[index].ItemTemplate));
-                }
+                    ShowNextGroup(index);
             }
             if (StartSettings.ActionHogMode == ActionHogMode.ActionWaste)
             {
@@ -332,6 +328,13 @@ namespace GameLogic
             box.Group = WaitingGroupQueue.Count > 0 ? WaitingGroupQueue.Dequeue() : -1;
             box.ItemTemplate = box.Group < 0 ? null : GroupTemplateList[box.Group];
             box.Timer = 0f;
+        }
+
+        private void ShowNextGroup(Index1<RestrictionSet> index)
+        {
+            Add(new HideRestrictionHogFxProcess(index));
+            SetNextGroup(RestrictionArray[index]);
+            Add(new ShowRestrictionHogFxProcess(index, RestrictionArray[index].ItemTemplate));
         }
 
         public void UseHint()
@@ -385,9 +388,7 @@ namespace GameLogic
                         WaitingGroupQueue.Enqueue(box.Group);
                         foreach (var selected in Selection.Where(selected => selected.Group == box.Group).ToList())
                             Select(selected, false);
-                        Add(new HideRestrictionHogFxProcess(index));
-                        SetNextGroup(box);
-                        Add(new ShowRestrictionHogFxProcess(index, box.ItemTemplate));
+                        ShowNextGroup(index);
                     }
                 }
             }
