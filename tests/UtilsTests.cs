@@ -51,6 +51,11 @@ public class AnimatedValueTests
         value.MaxValue = 5f;
         value.OnUpdate(0f);
         Assert.Equal(5f, value.Current);
+        value.OnUpdate(0f);
+        value.OnUpdate(0f);
+        value.MoveByInertia();
+        value.OnUpdate(0.5f);
+        Assert.Equal(5f, value.Current);
     }
 
     [Fact]
@@ -148,6 +153,10 @@ public class AnimatedValueTests
         text.Reset();
         text.Set("a");
         Assert.True(text.Changed);
+        text.Set(null);
+        Assert.True(text.Changed);
+        text.Set(null);
+        Assert.False(text.Changed);
     }
 }
 

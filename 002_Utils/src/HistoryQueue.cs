@@ -25,9 +25,8 @@ namespace Utils {
 				count += valueHistory.Elapse;
 			}
 
-			// Velocity is (current value - oldest sample) / summed elapse. If all elapses are zero
-			// this divides by zero.
-			return History.Any() ? VectorSpace.Div(VectorSpace.Minus(ValueGetter.Get(), History.Peek().Value), count) : VectorSpace.Zero();
+			// Velocity is (current value - oldest sample) / summed elapse; zero when no time passed.
+			return History.Any() && count > 0 ? VectorSpace.Div(VectorSpace.Minus(ValueGetter.Get(), History.Peek().Value), count) : VectorSpace.Zero();
 		}
 
 		/// <summary>

@@ -62,11 +62,10 @@ namespace Utils
 
         public Helper.ProcessDelegate MoveToWithConstTime(float end, float speed, Func<float, float> func, MoveableProcessType processType = MoveableProcessType.StartProcess)
         {
-            // SkipProcess jumps to the previous End, not to the new target; the new target only
-            // becomes Begin and End and is reached on the next OnUpdate.
+            // SkipProcess jumps straight to the new target.
             if (processType == MoveableProcessType.SkipProcess)
             {
-                Current = End;
+                Current = end;
                 Begin = end;
                 End = end;
                 IsMoving = false;

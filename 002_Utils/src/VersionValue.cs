@@ -1,7 +1,7 @@
 namespace Utils
 {
     /// <summary>
-    /// Changed compares with Equals, so a null CurrnetValue makes Set throw.
+    /// Changed compares with Equals, so null values are tracked too.
     /// </summary>
     public struct VersionValue<T>
     {
@@ -23,7 +23,7 @@ namespace Utils
         {
             PrevValue = CurrnetValue;
             CurrnetValue = value;
-            Changed = !CurrnetValue.Equals(PrevValue) || !Inited;
+            Changed = !Equals(CurrnetValue, PrevValue) || !Inited;
             Inited = true;
         }
 

@@ -82,13 +82,12 @@ namespace Utils
             if (KeepHistory)
                 History.Add(message);
 
-            // Dead references are pruned first, so each Target read below belongs to a live
-            // receiver.
+            // Dead references are pruned first; a receiver collected after that is skipped.
             ReceiverList.RemoveAll(reference => !reference.IsAlive);
             foreach (var t in ReceiverList)
             {
                 var r = t.Target as WeakReceiver<T>;
-                r.Add(message);
+                r?.Add(message);
             }
         }
 
