@@ -288,7 +288,7 @@ public class ModelTests : TestLevel
         var before = progress.ItemProgressList.ToDictionary(i => i, i => i.Position);
         var set = FindSet(progress, 0);
         ClickSet(progress, set);
-        var shuffled = Steps(progress).OfType<ShufffleHogFxProcess>().Single().Items;
+        var shuffled = Steps(progress).OfType<ShuffleHogFxProcess>().Single().Items;
         Assert.Equal(progress.ItemProgressList.Except(set), shuffled);
         Assert.All(shuffled, i => Assert.NotEqual(before[i], i.Position));
         Assert.All(shuffled, i => Assert.InRange(i.Position.x, HogHelper.HogLeft * 1.1f, HogHelper.HogRightNoRestriction * 1.1f));

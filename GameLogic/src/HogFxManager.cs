@@ -90,8 +90,8 @@ namespace GameLogic
                 return new HideInstructionFxProcessRender(this, fxProcess as HideInstructionFxProcess);
             if (fxProcess is ItemFlyawayFxProcess)
                 return new ItemFlyawayFxProcessRender(this, fxProcess as ItemFlyawayFxProcess);
-            if (fxProcess is ShufffleHogFxProcess)
-                return new ShufffleHogFxProcessRender(this, fxProcess as ShufffleHogFxProcess);
+            if (fxProcess is ShuffleHogFxProcess)
+                return new ShuffleHogFxProcessRender(this, fxProcess as ShuffleHogFxProcess);
             if (fxProcess is BurstBubbleFxProcess)
                 return new BurstBubbleFxProcessRender(this, fxProcess as BurstBubbleFxProcess);
             if (fxProcess is SpawnBubbleFxProcess)

@@ -223,11 +223,11 @@ namespace GameLogic
     /// <summary>
     /// The items move to the positions and rotations their progress now holds.
     /// </summary>
-    public class ShufffleHogFxProcess : FxProcess
+    public class ShuffleHogFxProcess : FxProcess
     {
         public readonly List<ItemProgress> Items;
 
-        public ShufffleHogFxProcess(List<ItemProgress> items)
+        public ShuffleHogFxProcess(List<ItemProgress> items)
         {
             Items = items;
         }

@@ -380,9 +380,9 @@ namespace GameLogic
     /// <summary>
     /// The items hop to their new positions and rotations.
     /// </summary>
-    public class ShufffleHogFxProcessRender : StatusHogFxProcessRender<ShufffleHogFxProcess>
+    public class ShuffleHogFxProcessRender : StatusHogFxProcessRender<ShuffleHogFxProcess>
     {
-        public ShufffleHogFxProcessRender(HogFxManager hogFxManager, ShufffleHogFxProcess fxProcess)
+        public ShuffleHogFxProcessRender(HogFxManager hogFxManager, ShuffleHogFxProcess fxProcess)
             : base(hogFxManager, fxProcess)
         {
             var statusList = new List<IProcessStatus>();

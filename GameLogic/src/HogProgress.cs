@@ -312,7 +312,7 @@ namespace GameLogic
                 var shuffleList = ItemProgressList.Where(item => !item.Picked && !item.Bubble).ToList();
                 foreach (var item in shuffleList)
                     Place(item);
-                Add(new ShufffleHogFxProcess(shuffleList));
+                Add(new ShuffleHogFxProcess(shuffleList));
             }
             if (MatchedCopySet.Count == StartSettings.ItemGroupCount * StartSettings.TotalRepeat)
                 Win();
