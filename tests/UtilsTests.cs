@@ -143,7 +143,7 @@ public class AnimatedValueTests
         level.Set(0.505f);
         Assert.False(level.Changed);
         level.Set(0.995f);
-        Assert.Equal(1f, level.CurrnetValue);
+        Assert.Equal(1f, level.CurrentValue);
 
         var text = new VersionValue<string>("a");
         text.Set("a");

@@ -34,7 +34,7 @@ namespace GameLogic
 				// Speeds are written only when the gameplay state changes, not on every frame.
 				if (Conveer.Changed)
 				{
-					int num = (!Conveer.CurrnetValue) ? 0 : 1;
+					int num = (!Conveer.CurrentValue) ? 0 : 1;
 					GameObject[] conveyerGameObject = ConveyerGameObject;
 					foreach (GameObject gameObject in conveyerGameObject)
 					{

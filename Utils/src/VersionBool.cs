@@ -6,7 +6,7 @@ namespace Utils
     public struct VersionBool
     {
         public bool PrevValue;
-        public bool CurrnetValue;
+        public bool CurrentValue;
         public bool Inited;
 
         public bool Changed { get; private set; }
@@ -15,15 +15,15 @@ namespace Utils
         {
             Inited = false;
             PrevValue = value;
-            CurrnetValue = value;
+            CurrentValue = value;
             Changed = false;
         }
 
         public void Set(bool value)
         {
-            PrevValue = CurrnetValue;
-            CurrnetValue = value;
-            Changed = CurrnetValue != PrevValue || !Inited;
+            PrevValue = CurrentValue;
+            CurrentValue = value;
+            Changed = CurrentValue != PrevValue || !Inited;
             Inited = true;
         }
 
@@ -32,12 +32,12 @@ namespace Utils
         /// </summary>
         public bool BecomeTrue()
         {
-            return CurrnetValue && !PrevValue && Changed;
+            return CurrentValue && !PrevValue && Changed;
         }
 
         public bool BecomeFalse()
         {
-            return !CurrnetValue && PrevValue && Changed;
+            return !CurrentValue && PrevValue && Changed;
         }
     }
 }

@@ -6,12 +6,12 @@ namespace Utils {
 	public struct VersionFloat01 {
 		const float Epsilon = 0.01f;
 		public float PrevValue;
-		public float CurrnetValue;
+		public float CurrentValue;
 		public bool Inited;
 		public bool Changed { get; private set; }
 		public VersionFloat01(float value) {
 			PrevValue = value;
-			this.CurrnetValue = value;
+			this.CurrentValue = value;
 			Inited = false;
 			Changed = false;
 		}
@@ -24,7 +24,7 @@ namespace Utils {
 			Changed = dif<-Epsilon || dif>Epsilon || !Inited;
 			Inited = true;
 			if (Changed) PrevValue = value;
-			this.CurrnetValue = value;
+			this.CurrentValue = value;
 		}
 	}
 }

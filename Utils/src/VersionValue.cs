@@ -6,7 +6,7 @@ namespace Utils
     public struct VersionValue<T>
     {
         public T PrevValue;
-        public T CurrnetValue;
+        public T CurrentValue;
 
         public bool Inited;
         public bool Changed { get; private set; }
@@ -14,16 +14,16 @@ namespace Utils
         public VersionValue(T value)
         {
             PrevValue = value;
-            CurrnetValue = value;
+            CurrentValue = value;
             Inited = false;
             Changed = false;
         }
 
         public void Set(T value)
         {
-            PrevValue = CurrnetValue;
-            CurrnetValue = value;
-            Changed = !Equals(CurrnetValue, PrevValue) || !Inited;
+            PrevValue = CurrentValue;
+            CurrentValue = value;
+            Changed = !Equals(CurrentValue, PrevValue) || !Inited;
             Inited = true;
         }
 
