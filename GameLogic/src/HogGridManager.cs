@@ -79,7 +79,7 @@ namespace GameLogic
             if (progress.GameplayMode == GameplayMode.Expert)
                 this.PipelineGameobject.Show();
             else
-                this.PipelineGameobject.Diable();
+                this.PipelineGameobject.Disable();
         }
 
         public void SetListener(IListener listener)

@@ -30,21 +30,20 @@ namespace GameLogic
 		{
 			if (PipelineGameobject.Active)
 			{
-				Conveer.Set(HogProgress.State == HogProgress.StateType.Gameplay);
+				ConveyerRunning.Set(HogProgress.State == HogProgress.StateType.Gameplay);
 				// Speeds are written only when the gameplay state changes, not on every frame.
-				if (Conveer.Changed)
+				if (ConveyerRunning.Changed)
 				{
-					int num = (!Conveer.CurrentValue) ? 0 : 1;
-					GameObject[] conveyerGameObject = ConveyerGameObject;
-					foreach (GameObject gameObject in conveyerGameObject)
+					int speedScale = ConveyerRunning.CurrentValue ? 1 : 0;
+					foreach (GameObject gameObject in ConveyerGameObject)
 					{
 						// Setting the speed to 0 freezes the animation in place, so it resumes
 						// from the same spot later.
-						gameObject.GetComponent<Animator>().speed = 1.08f * (float)num;
+						gameObject.GetComponent<Animator>().speed = Speed * speedScale;
 					}
 					foreach (ItemProgressRender itemProgressRender in ItemProgressRenderList)
 					{
-						itemProgressRender.SetAnimationSpeedScale(num);
+						itemProgressRender.SetAnimationSpeedScale(speedScale);
 					}
 				}
 			}
@@ -75,7 +74,7 @@ namespace GameLogic
 
 		private readonly HogProgress HogProgress;
 
-		private VersionBool Conveer = new VersionBool(false);
+		private VersionBool ConveyerRunning = new VersionBool(false);
 
 		public readonly GameObject ItemContainer;
 	}

@@ -31,7 +31,7 @@ namespace GameLogic
             SetActive(true);
         }
 
-        public void Diable()
+        public void Disable()
         {
             SetActive(false);
         }
