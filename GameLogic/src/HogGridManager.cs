@@ -139,15 +139,15 @@ namespace GameLogic
         /// </summary>
         public void FlyAway(int index)
         {
-            var obj = ItemProgressRenderList[index];
+            var itemProgressRender = ItemProgressRenderList[index];
             
-            var position = HogHelper.GetItemPosition(obj.ItemProgress.Position, obj.ItemProgress.Layer);
-            var distetion = HogHelper.GetItemPosition(obj.ItemProgress.Position * 3f, obj.ItemProgress.Layer);
+            var position = HogHelper.GetItemPosition(itemProgressRender.ItemProgress.Position, itemProgressRender.ItemProgress.Layer);
+            var destination = HogHelper.GetItemPosition(itemProgressRender.ItemProgress.Position * 3f, itemProgressRender.ItemProgress.Layer);
 
-            obj.Position = position;
-            obj.MoveTo(distetion, 4f, Helper.Square);
-            obj.BurstBubble();
-            obj.SetVisible(false, 2f, MoveableProcessType.ForNormal);
+            itemProgressRender.Position = position;
+            itemProgressRender.MoveTo(destination, 4f, Helper.Square);
+            itemProgressRender.BurstBubble();
+            itemProgressRender.SetVisible(false, 2f, MoveableProcessType.ForNormal);
         }
 
         /// <summary>
@@ -156,16 +156,16 @@ namespace GameLogic
         /// </summary>
         public void ShowAtStart(int index)
         {
-            var obj = ItemProgressRenderList[index];
+            var itemProgressRender = ItemProgressRenderList[index];
 
-            var position = HogHelper.GetItemPosition(obj.ItemProgress.Position, obj.ItemProgress.Layer); 
-            var distetion = HogHelper.GetItemPosition(obj.ItemProgress.Position*2, obj.ItemProgress.Layer);
+            var position = HogHelper.GetItemPosition(itemProgressRender.ItemProgress.Position, itemProgressRender.ItemProgress.Layer); 
+            var startPosition = HogHelper.GetItemPosition(itemProgressRender.ItemProgress.Position*2, itemProgressRender.ItemProgress.Layer);
 
-            obj.Position = distetion;
-            obj.MoveTo(position, 4f, Helper.Slow);
-            if (obj.ItemProgress.Visible)
+            itemProgressRender.Position = startPosition;
+            itemProgressRender.MoveTo(position, 4f, Helper.Slow);
+            if (itemProgressRender.ItemProgress.Visible)
             {               
-                obj.SetVisible(true, 4f, MoveableProcessType.ForNormal);
+                itemProgressRender.SetVisible(true, 4f, MoveableProcessType.ForNormal);
             }
         }
 
@@ -175,8 +175,8 @@ namespace GameLogic
             // 4 = 1 and loads the asset ending in 2 through Digit2.
             var backLogicNumber = SetInfoHelper.GetEpisodeIndex(Progress.StartSettings.LevelIndex).Value % 4;
             {
-                var atlas = AssetBundleManager.Load<Sprite>(GameLogic.AssetBundleManager.AssetType.BlueBackground, string.Format("00_blue_background_{0}", Helper.Digit2(backLogicNumber + 1)));
-                this.BlueBackground.SetSprite(atlas);
+                var background = AssetBundleManager.Load<Sprite>(GameLogic.AssetBundleManager.AssetType.BlueBackground, string.Format("00_blue_background_{0}", Helper.Digit2(backLogicNumber + 1)));
+                this.BlueBackground.SetSprite(background);
             }
         }
 
