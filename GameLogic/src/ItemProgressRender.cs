@@ -20,8 +20,8 @@ namespace GameLogic
 			ItemProgress = itemProgress;
 			Material sharedMaterial = materialStorage.GetSharedMaterial(itemProgress.ItemInfo.ItemTemplate.TextureName, ItemProgress.ItemInfo.ItemColorInfo.IsMonochrome);
 			bool isMonochrome = ItemProgress.ItemInfo.ItemColorInfo.IsMonochrome;
-			Item item = (Item = new Item(ItemProgress.ItemInfo.ItemTemplate, isMonochrome, sceneHierarchy.HogCenter.transform, string.Format("HogItem_{0}_{1}", itemProgress.Layer, itemProgress.Index), sharedMaterial));
-			item.SetLayer(9);
+			Item = new Item(ItemProgress.ItemInfo.ItemTemplate, isMonochrome, sceneHierarchy.HogCenter.transform, string.Format("HogItem_{0}_{1}", itemProgress.Layer, itemProgress.Index), sharedMaterial);
+			Item.SetLayer(HogHelper.HogItemLayer);
 			Bubble = RenderHelper.GetChild(Item.Transform.gameObject, "Bubble");
 			BubbleAnimator.SetEnable(true);
 			Bubble.SetActive(false);
@@ -60,14 +60,14 @@ namespace GameLogic
 		{
 			// Offset of the texture rectangle's centre from the texture centre, in texture units.
 			// For example, corners (0,0) and (0.5,1) give (-0.25,0).
-			Vector2 vector = (Coner2 + Coner1) / 2f - new Vector2(0.5f, 0.5f);
+			Vector2 offset = (Coner2 + Coner1) / 2f - new Vector2(0.5f, 0.5f);
 			Size = new Vector2(Mathf.Abs(Coner2.x - Coner1.x), Mathf.Abs(Coner2.y - Coner1.y));
 			// Counteracts the item's per-axis scaling by Size so the bubble child stays round
 			// whatever part of the texture is shown.
 			BubbleScale = new Vector3(1f / Size.x, 1f / Size.y, 1f);
 			// The x offset is negated and the y offset is not, which maps texture offset into
 			// scene offset. RescaleToMaxSize subtracts this value again.
-			Shift = new Vector3((0f - vector.x) * ItemProgress.Scale.x, vector.y * ItemProgress.Scale.y, 0f);
+			Shift = new Vector3(-offset.x * ItemProgress.Scale.x, offset.y * ItemProgress.Scale.y, 0f);
 			Item.SetTextureConer(Coner1, Coner2);
 		}
 
@@ -86,15 +86,14 @@ namespace GameLogic
 			BubbleAnimator.OnUpdate(elapse);
 			BurstAnimator.OnUpdate(elapse);
 			SpawnAnimator.OnUpdate(elapse);
-			// num is the bubble size multiplier and num2 its alpha multiplier; both stay 1 unless
-			// a burst or spawn is running.
-			float num = 1f;
-			float num2 = 1f;
+			// The bubble's size and alpha multipliers stay 1 unless a burst or spawn is running.
+			float bubbleSize = 1f;
+			float bubbleAlpha = 1f;
 			if (BurstAnimator.InProgress)
 			{
 				// A burst doubles the bubble's size while it fades to nothing.
-				num = Helper.Interpolate(BurstAnimator.Progress, 1f, 2f);
-				num2 = Helper.Interpolate(BurstAnimator.Progress, 1f, 0f);
+				bubbleSize = Helper.Interpolate(BurstAnimator.Progress, 1f, 2f);
+				bubbleAlpha = Helper.Interpolate(BurstAnimator.Progress, 1f, 0f);
 				if (BurstAnimator.Finished)
 				{
 					Bubble.SetActive(false);
@@ -104,8 +103,8 @@ namespace GameLogic
 			// BurstBubble stops the spawn, which keeps that case from happening.
 			if (SpawnAnimator.InProgress)
 			{
-				num = Helper.Interpolate(SpawnAnimator.Progress, 0f, 1f);
-				num2 = Helper.Interpolate(SpawnAnimator.Progress, 0f, 1f);
+				bubbleSize = Helper.Interpolate(SpawnAnimator.Progress, 0f, 1f);
+				bubbleAlpha = Helper.Interpolate(SpawnAnimator.Progress, 0f, 1f);
 				if (SpawnAnimator.Finished)
 				{
 					BubbleFlyEnable = true;
@@ -113,8 +112,8 @@ namespace GameLogic
 			}
 			if (BubbleFlyEnable || BurstAnimator.InProgress || SpawnAnimator.InProgress)
 			{
-				Bubble.GetComponent<Renderer>().material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, Visible.ValueFloat * num2));
-				Bubble.transform.localScale = RenderHelper.Mult(num * GetBubbleScale(), BubbleScale);
+				Bubble.GetComponent<Renderer>().material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, Visible.ValueFloat * bubbleAlpha));
+				Bubble.transform.localScale = RenderHelper.Mult(bubbleSize * GetBubbleScale(), BubbleScale);
 			}
 			// The bubble drifts at constant speed and bounces off a fixed box. A velocity
 			// component is flipped only while it points outward, so an item just outside the box
@@ -127,15 +126,15 @@ namespace GameLogic
 				{
 					BubbleSpeed.x *= -1f;
 				}
-				if (current.x < -1150f && BubbleSpeed.x < 0f)
+				if (current.x < HogHelper.HogLeft && BubbleSpeed.x < 0f)
 				{
 					BubbleSpeed.x *= -1f;
 				}
-				if (current.y < -500f && BubbleSpeed.y < 0f)
+				if (current.y < HogHelper.HogBottom && BubbleSpeed.y < 0f)
 				{
 					BubbleSpeed.y *= -1f;
 				}
-				if (current.y > 550f && BubbleSpeed.y > 0f)
+				if (current.y > HogHelper.HogTop && BubbleSpeed.y > 0f)
 				{
 					BubbleSpeed.y *= -1f;
 				}
@@ -196,18 +195,18 @@ namespace GameLogic
 		{
 			// Adds up selection glow, hint flash and blocker pulse; the sum can go above 1 before
 			// it is stored.
-			float num = 0.5f * Selection.ValueFloat;
+			float additiveColor = 0.5f * Selection.ValueFloat;
 			if (HintFlashAnimator.InProgress)
 			{
 				// The cosine term can be negative, so during a hint flash the additive colour can
 				// dip below the selection level.
-				num += 0.4f * Helper.Cos(HintFlashAnimator.Progress * AnimationSpeed);
+				additiveColor += 0.4f * Helper.Cos(HintFlashAnimator.Progress * AnimationSpeed);
 			}
 			if (HighlightBlockerAnimator.InProgress)
 			{
-				num += 0.5f * Helper.Impulse(HighlightBlockerAnimator.Progress);
+				additiveColor += 0.5f * Helper.Impulse(HighlightBlockerAnimator.Progress);
 			}
-			return num;
+			return additiveColor;
 		}
 
 		public bool CheckClick(Vector2 clickTexCoord, GameObject go)
@@ -254,7 +253,7 @@ namespace GameLogic
 		{
 			// This compares references, so two separate ItemProgress objects with equal data do
 			// not match.
-			return (object)ItemProgress == itemProgress;
+			return ItemProgress == itemProgress;
 		}
 
 		public IProcessStatus Match(float speed)
@@ -269,7 +268,7 @@ namespace GameLogic
 			// Rotates to whichever of 0 or 360 is nearer: 170 goes to 0, 200 goes to 360. Only the
 			// rotation's status is returned, and it runs with the same duration as the other
 			// moves.
-			return Rotation.MoveToWithConstTime((!(Rotation.Current < 180f)) ? 360 : 0, speed, Helper.Trivial);
+			return Rotation.MoveToWithConstTime(Rotation.Current < 180f ? 0 : 360, speed, Helper.Trivial);
 		}
 
 		/// <summary>
