@@ -138,17 +138,17 @@ namespace GameLogic
                     {
                         position.X = HogHelper.GetHogRight(RestrictionHogMode);
                     }
-                    if (position.X < -1150f)
+                    if (position.X < HogHelper.HogLeft)
                     {
-                        position.X = -1150f;
+                        position.X = HogHelper.HogLeft;
                     }
-                    if (position.Y > 550f)
+                    if (position.Y > HogHelper.HogTop)
                     {
-                        position.Y = 550f;
+                        position.Y = HogHelper.HogTop;
                     }
-                    if (position.Y < -500)
+                    if (position.Y < HogHelper.HogBottom)
                     {
-                        position.Y = -500f;
+                        position.Y = HogHelper.HogBottom;
                     }
 
                     // The clamped position is sent every frame, including the release frame, so
