@@ -12,7 +12,7 @@ public class EffectTests : TestLevel
     void Start(int sublevel)
     {
         StartBoard(sublevel);
-        Fx = new HogFxManager(Grid, LoseWindowPanelGui.Find(this), WinWindowPanelGui.Find(ProfileManager, this), new FireworkManager(Scene.HogCenter, -18), ZtmlPanelGui.Find(),
+        Fx = new HogFxManager(Grid, LoseWindowPanelGui.Find(this), WinWindowPanelGui.Find(ProfileManager, this), new FireworkManager(Scene.HogCenter, -18), DimmingPanelGui.Find(),
             InstructionWindowPanelGui.Find(Progress.StartSettings, GameplayMode.Normal, this), ScoreContainerGui.Find(Scene, this), new PipelineController(Progress, Grid.PipelineGameobject));
         Run(Progress.FxProcessQueue.Count);
         Progress.HideInstruction();

@@ -16,7 +16,7 @@ namespace GameLogic
         private readonly SettingsPanelGui SettingsPanelGui;
         private readonly ScoreContainerGui ScoreContainerGui;
         private readonly PipelineController PipelineController;
-        private readonly ZtmlPanelGui ZtmlPanelGui;
+        private readonly DimmingPanelGui DimmingPanelGui;
         private readonly StateMachineData StateMachineData;
         private readonly HogSceneHierarchy SceneHierarchy;
         private readonly HogGridManager GridManager;
@@ -24,7 +24,7 @@ namespace GameLogic
         private readonly HogFxManager FxManager;
         private readonly HogDragController DragController;
 
-        public HogController(LoseWindowPanelGui loseWindowPanelGui, WinWindowPanelGui winWindowPanelGui, InstructionWindowPanelGui instructionWindowPanelGui, SettingsPanelGui settingsPanelGui, ScoreContainerGui scoreContainerGui, PipelineController pipelineController, ZtmlPanelGui ztmlPanelGui, IStateMachine stateMachine, StateMachineData stateMachineData, ProfileManager profileManager, HogSceneHierarchy sceneHierarchy, HogGridManager gridManager, HogProgress progress, HogFxManager fxManager, FireworkManager fireworkManager)
+        public HogController(LoseWindowPanelGui loseWindowPanelGui, WinWindowPanelGui winWindowPanelGui, InstructionWindowPanelGui instructionWindowPanelGui, SettingsPanelGui settingsPanelGui, ScoreContainerGui scoreContainerGui, PipelineController pipelineController, DimmingPanelGui dimmingPanelGui, IStateMachine stateMachine, StateMachineData stateMachineData, ProfileManager profileManager, HogSceneHierarchy sceneHierarchy, HogGridManager gridManager, HogProgress progress, HogFxManager fxManager, FireworkManager fireworkManager)
         {
             LoseWindowPanelGui = loseWindowPanelGui;
             WinWindowPanelGui = winWindowPanelGui;
@@ -32,7 +32,7 @@ namespace GameLogic
             SettingsPanelGui = settingsPanelGui;
             ScoreContainerGui = scoreContainerGui;
             PipelineController = pipelineController;
-            ZtmlPanelGui = ztmlPanelGui;
+            DimmingPanelGui = dimmingPanelGui;
             StateMachineData = stateMachineData;
             SceneHierarchy = sceneHierarchy;
             GridManager = gridManager;
@@ -54,7 +54,7 @@ namespace GameLogic
             WinWindowPanelGui.OnUpdate(elapse);
             InstructionWindowPanelGui.OnUpdate(elapse);
             SettingsPanelGui.OnUpdate(elapse);
-            ZtmlPanelGui.OnUpdate(elapse);
+            DimmingPanelGui.OnUpdate(elapse);
             ScoreContainerGui.OnUpdate(elapse);
         }
 

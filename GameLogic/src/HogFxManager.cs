@@ -15,20 +15,20 @@ namespace GameLogic
         public readonly LoseWindowPanelGui LoseWindowPanelGui;
         public readonly WinWindowPanelGui WinWindowPanelGui;
         public readonly FireworkManager FireworkManager;
-        public readonly ZtmlPanelGui ZtmlPanelGui;
+        public readonly DimmingPanelGui DimmingPanelGui;
         public readonly InstructionWindowPanelGui InstructionWindowPanelGui;
         public readonly ScoreContainerGui ScoreContainerGui;
         public readonly PipelineController PipelineController;
 
 
 
-        public HogFxManager(HogGridManager gridManager, LoseWindowPanelGui loseWindowPanelGui, WinWindowPanelGui winWindowPanelGui, FireworkManager fireworkManager, ZtmlPanelGui ztmlPanelGui, InstructionWindowPanelGui instructionWindowPanelGui, ScoreContainerGui scoreContainerGui, PipelineController pipelineController)
+        public HogFxManager(HogGridManager gridManager, LoseWindowPanelGui loseWindowPanelGui, WinWindowPanelGui winWindowPanelGui, FireworkManager fireworkManager, DimmingPanelGui dimmingPanelGui, InstructionWindowPanelGui instructionWindowPanelGui, ScoreContainerGui scoreContainerGui, PipelineController pipelineController)
         {
             GridManager = gridManager;
             LoseWindowPanelGui = loseWindowPanelGui;
             WinWindowPanelGui = winWindowPanelGui;
             this.FireworkManager = fireworkManager;
-            ZtmlPanelGui = ztmlPanelGui;
+            DimmingPanelGui = dimmingPanelGui;
             InstructionWindowPanelGui = instructionWindowPanelGui;
             ScoreContainerGui = scoreContainerGui;
             PipelineController = pipelineController;
@@ -129,7 +129,7 @@ namespace GameLogic
         protected WinWindowPanelGui WinWindowPanelGui { get { return HogFxManager.WinWindowPanelGui; } }
         protected FireworkManager FireworkManager { get { return HogFxManager.FireworkManager; } }
         protected ScoreContainerGui ScoreContainerGui { get { return HogFxManager.ScoreContainerGui; } }
-        protected ZtmlPanelGui ZtmlPanelGui { get { return HogFxManager.ZtmlPanelGui; } }
+        protected DimmingPanelGui DimmingPanelGui { get { return HogFxManager.DimmingPanelGui; } }
         protected PipelineController PipelineController { get { return HogFxManager.PipelineController; } }
 
 

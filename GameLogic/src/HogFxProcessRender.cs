@@ -273,7 +273,7 @@ namespace GameLogic
         public ShowLoseWindowFxProcessRender(HogFxManager hogFxManager, ShowLoseWindowFxProcess fxProcess)
             : base(hogFxManager, fxProcess)
         {
-            ZtmlPanelGui.Show();
+            DimmingPanelGui.Show();
             LoseWindowPanelGui.Show();
             FinishStartWait(0f);
         }
@@ -284,7 +284,7 @@ namespace GameLogic
         public ShowWinWindowFxProcessRender(HogFxManager hogFxManager, ShowWinWindowFxProcess fxProcess)
             : base(hogFxManager, fxProcess)
         {
-            ZtmlPanelGui.Show();
+            DimmingPanelGui.Show();
             WinWindowPanelGui.Show();
             FinishStartWait(0f);
         }
@@ -295,7 +295,7 @@ namespace GameLogic
         public HideWinWindowFxProcessRender(HogFxManager hogFxManager, HideWinWindowFxProcess fxProcess)
             : base(hogFxManager, fxProcess)
         {
-            ZtmlPanelGui.Hide();
+            DimmingPanelGui.Hide();
             Wait(WinWindowPanelGui.Hide());
         }
     }
@@ -350,7 +350,7 @@ namespace GameLogic
         public ShowInstructionFxProcessRender(HogFxManager hogFxManager, ShowInstructionFxProcess fxProcess)
             : base(hogFxManager, fxProcess)
         {
-            ZtmlPanelGui.Show();
+            DimmingPanelGui.Show();
             HogFxManager.InstructionWindowPanelGui.Show();
             FinishStartWait(0f);
         }
@@ -361,7 +361,7 @@ namespace GameLogic
         public HideInstructionFxProcessRender(HogFxManager hogFxManager, HideInstructionFxProcess fxProcess)
             : base(hogFxManager, fxProcess)
         {
-            ZtmlPanelGui.Hide();
+            DimmingPanelGui.Hide();
             HogFxManager.InstructionWindowPanelGui.Hide();
             FinishStartWait(0f);
         }

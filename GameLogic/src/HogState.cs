@@ -13,8 +13,8 @@ namespace GameLogic
         private readonly WinWindowPanelGui WinWindowPanelGui;
         private readonly InstructionWindowPanelGui InstructionWindowPanelGui;
         private readonly SettingsPanelGui SettingsPanelGui;
-        private readonly ZtmlPanelGui ZtmlPanelGui;
-        private readonly BlackZtmlPanelGui BlackZtmlPanelGui;
+        private readonly DimmingPanelGui DimmingPanelGui;
+        private readonly BlackDimmingPanelGui BlackDimmingPanelGui;
         private readonly HogGridManager GridManager;
         private readonly HogFxManager FxManager;
         private readonly HogProgress Progress;
@@ -35,18 +35,18 @@ namespace GameLogic
             LoseWindowPanelGui = LoseWindowPanelGui.Find(stateMachineData);
             WinWindowPanelGui = WinWindowPanelGui.Find(stateMachineData.ProfileManager, stateMachineData);
             InstructionWindowPanelGui = InstructionWindowPanelGui.Find(hogStartSettings, stateMachineData.ProfileManager.CurrentProfile.GameplayMode, stateMachineData);
-            BlackZtmlPanelGui = BlackZtmlPanelGui.Find();
+            BlackDimmingPanelGui = BlackDimmingPanelGui.Find();
             SettingsPanelGui = SettingsPanelGui.Find(SettingsWindowPanelGui.StateType.MainMenuBackButton, stateMachine, stateMachineData.ApplicationConfig, stateMachineData.SettingsManager, stateMachineData.CursorManager, stateMachineData.AssetBundleManager, stateMachineData);
             ScoreContainerGui = ScoreContainerGui.Find(SceneHierarchy, stateMachineData);
-            ZtmlPanelGui = GameLogic.ZtmlPanelGui.Find();
+            DimmingPanelGui = GameLogic.DimmingPanelGui.Find();
 
             Progress = new HogProgress(hogStartSettings, stateMachineData.ProfileManager.CurrentProfile.GameplayMode, stateMachineData.Data.ItemDatabase, stateMachineData.ProfileManager, stateMachine, this);
             GridManager = new HogGridManager(stateMachineData, stateMachineData.AssetBundleManager, stateMachine, Progress, SceneHierarchy);
             FireworkManager = new FireworkManager(SceneHierarchy.HogCenter, -18);
             PipelineController = new PipelineController(Progress, GridManager.PipelineGameobject);
-            FxManager = new HogFxManager(GridManager, LoseWindowPanelGui, WinWindowPanelGui, FireworkManager, ZtmlPanelGui, InstructionWindowPanelGui, ScoreContainerGui, PipelineController);
+            FxManager = new HogFxManager(GridManager, LoseWindowPanelGui, WinWindowPanelGui, FireworkManager, DimmingPanelGui, InstructionWindowPanelGui, ScoreContainerGui, PipelineController);
             StartSettings = hogStartSettings;
-            Controller = new HogController(LoseWindowPanelGui, WinWindowPanelGui, InstructionWindowPanelGui, SettingsPanelGui, ScoreContainerGui, PipelineController, ZtmlPanelGui, stateMachine, stateMachineData, StateMachineData.ProfileManager, SceneHierarchy, GridManager, Progress, FxManager, FireworkManager);
+            Controller = new HogController(LoseWindowPanelGui, WinWindowPanelGui, InstructionWindowPanelGui, SettingsPanelGui, ScoreContainerGui, PipelineController, DimmingPanelGui, stateMachine, stateMachineData, StateMachineData.ProfileManager, SceneHierarchy, GridManager, Progress, FxManager, FireworkManager);
 
             // Listeners are attached only after Controller exists, so no panel or grid event can
             // fire before it is there to receive it.
@@ -85,9 +85,9 @@ namespace GameLogic
             return Controller.OnCheatGui();
         }
 
-        public override BlackZtmlPanelGui GetBlackZtmlPanelGui()
+        public override BlackDimmingPanelGui GetBlackDimmingPanelGui()
         {
-            return BlackZtmlPanelGui;
+            return BlackDimmingPanelGui;
         }
 
         public override MusicType GetMusicType()

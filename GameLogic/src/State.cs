@@ -30,7 +30,7 @@ namespace GameLogic
 
         public abstract bool OnCheatGui();
 
-        public abstract BlackZtmlPanelGui GetBlackZtmlPanelGui();
+        public abstract BlackDimmingPanelGui GetBlackDimmingPanelGui();
 
         public abstract MusicType GetMusicType();
     }

@@ -10,7 +10,7 @@ namespace GameLogic
     {
         private StateMachineData StateMachineData;
         private State State;
-        private BlackZtmlPanelGui BlackZtmlPanelGui;
+        private BlackDimmingPanelGui BlackDimmingPanelGui;
         private TooltipPanelGui TooltipPanelGui;
 
         private void Start()
@@ -31,14 +31,14 @@ namespace GameLogic
             State.OnEnter(AnimationTriggerType.Show, AnimationTriggerType.Show, AnimationTriggerType.Show);
             State.RefreshLocalization();
             SoundManager.Instance.PlayMusic(State.GetMusicType());
-            BlackZtmlPanelGui = State.GetBlackZtmlPanelGui();
-            BlackZtmlPanelGui.Hide();
+            BlackDimmingPanelGui = State.GetBlackDimmingPanelGui();
+            BlackDimmingPanelGui.Hide();
         }
 
         private void Update()
         {
             State.OnUpdate(Time.deltaTime);
-            BlackZtmlPanelGui.OnUpdate(Time.deltaTime);
+            BlackDimmingPanelGui.OnUpdate(Time.deltaTime);
         }
 
         private void OnGUI()

@@ -6,17 +6,17 @@ namespace GameLogic
     /// <summary>
     /// The dimming panel behind a window.
     /// </summary>
-    public class ZtmlPanelGui : WindowPanelGui
+    public class DimmingPanelGui : WindowPanelGui
     {
-        private ZtmlPanelGui(GameObject gameObject)
+        private DimmingPanelGui(GameObject gameObject)
             : base(gameObject)
         {
             SetActive(false);
         }
 
-        public static ZtmlPanelGui Find()
+        public static DimmingPanelGui Find()
         {
-            return new ZtmlPanelGui(RenderHelper.Find("ZtmlPanelGui"));
+            return new DimmingPanelGui(RenderHelper.Find("DimmingPanelGui"));
         }
 
         public IProcessStatus Show()
@@ -33,17 +33,17 @@ namespace GameLogic
     /// <summary>
     /// The black panel a state fades in from: it starts shown.
     /// </summary>
-    public class BlackZtmlPanelGui : WindowPanelGui
+    public class BlackDimmingPanelGui : WindowPanelGui
     {
-        private BlackZtmlPanelGui(GameObject gameObject)
+        private BlackDimmingPanelGui(GameObject gameObject)
             : base(gameObject, true)
         {
             SetActive(true);
         }
 
-        public static BlackZtmlPanelGui Find()
+        public static BlackDimmingPanelGui Find()
         {
-            return new BlackZtmlPanelGui(RenderHelper.Find("BlackZtmlPanelGui"));
+            return new BlackDimmingPanelGui(RenderHelper.Find("BlackDimmingPanelGui"));
         }
 
         public IProcessStatus Hide()
