@@ -133,9 +133,9 @@ public class Program
                 continue;
             var centre = Camera.WorldToScreenPoint(renderer.transform.position);
             var scale = renderer.transform.lossyScale;
-            var coner = block.GetVector("_Coner");
+            var corner = block.GetVector("_Coner");
             text.AppendLine(string.Format(CultureInfo.InvariantCulture, "item {0} at {1:F0},{2:F0} size {3:F0}x{4:F0} shows {5} ({6:F3}, {7:F3}, {8:F3}, {9:F3}) tint {10}",
-                renderer.gameObject.name, centre.x, centre.y, Math.Abs(scale.x) * PixelsPerUnit, Math.Abs(scale.y) * PixelsPerUnit, renderer.sharedMaterial.mainTexture.name, coner.x, coner.y, coner.z, coner.w, tint));
+                renderer.gameObject.name, centre.x, centre.y, Math.Abs(scale.x) * PixelsPerUnit, Math.Abs(scale.y) * PixelsPerUnit, renderer.sharedMaterial.mainTexture.name, corner.x, corner.y, corner.z, corner.w, tint));
         }
         foreach (var label in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text.Length > 0))
             text.AppendLine(string.Format("text {0}: {1}", Path(label.transform), label.text));

@@ -35,13 +35,13 @@ public class LevelGenerationTests
         Assert.Throws<InvalidOperationException>(() => StartSettingsHelper.TraverseSplitColorSize(ParamVariant.Pair, SplitHogMode.Single, ColorHogMode.Single, Nothing, SizeHogMode.PickSame, Nothing, MirrorHogMode.Single).ToList());
     }
 
-    static (Vector2, Vector2) Coner(ParamValueVariant value, SplitHogMode mode, ParamValueVariant mirror = ParamValueVariant.SinglePosition1)
+    static (Vector2, Vector2) Corner(ParamValueVariant value, SplitHogMode mode, ParamValueVariant mirror = ParamValueVariant.SinglePosition1)
     {
-        HogHelper.GetMaterialTextureCoord(value, mode, mirror, out var coner1, out var coner2);
-        return (coner1, coner2);
+        HogHelper.GetMaterialTextureCoord(value, mode, mirror, out var corner1, out var corner2);
+        return (corner1, corner2);
     }
 
-    static void AssertConer((Vector2, Vector2) actual, float x1, float y1, float x2, float y2)
+    static void AssertCorner((Vector2, Vector2) actual, float x1, float y1, float x2, float y2)
     {
         Assert.Equal(x1, actual.Item1.x, 4);
         Assert.Equal(y1, actual.Item1.y, 4);
@@ -52,17 +52,17 @@ public class LevelGenerationTests
     [Fact]
     public void TextureCornersForEveryModeAndMirror()
     {
-        AssertConer(Coner(ParamValueVariant.PairPosition2, SplitHogMode.SplitNeither, ParamValueVariant.SinglePosition1), 0, 0, 1, 1);
-        AssertConer(Coner(ParamValueVariant.PairPosition1, SplitHogMode.SplitNeither, ParamValueVariant.PairPosition2), 1, 0, 0, 1);
-        AssertConer(Coner(ParamValueVariant.SinglePosition1, SplitHogMode.SplitNeither, ParamValueVariant.TriplePosition3), 0, 1, 1, 0);
-        AssertConer(Coner(ParamValueVariant.SinglePosition1, SplitHogMode.SplitNeither, ParamValueVariant.QuadPosition4), 1, 1, 0, 0);
-        AssertConer(Coner(ParamValueVariant.PairPosition2, SplitHogMode.SplitHorizontaly), 0, 0.5f, 1, 1);
-        AssertConer(Coner(ParamValueVariant.TriplePosition1, SplitHogMode.SplitVertically), 0, 0, 1 / 3f, 1);
-        AssertConer(Coner(ParamValueVariant.QuadPosition2, SplitHogMode.SplitCross), 0.5f, 0, 1, 0.5f);
-        AssertConer(Coner(ParamValueVariant.QuadPosition3, SplitHogMode.SplitCross), 0, 0.5f, 0.5f, 1);
-        AssertConer(Coner(ParamValueVariant.SinglePosition1, SplitHogMode.SplitCross), 0, 0, 1, 1);
-        Assert.Throws<ImpossibleCaseException>(() => Coner(ParamValueVariant.PairPosition1, SplitHogMode.SplitCross));
-        Assert.Throws<ImpossibleCaseException>(() => Coner(ParamValueVariant.PairPosition1, (SplitHogMode)99));
+        AssertCorner(Corner(ParamValueVariant.PairPosition2, SplitHogMode.SplitNeither, ParamValueVariant.SinglePosition1), 0, 0, 1, 1);
+        AssertCorner(Corner(ParamValueVariant.PairPosition1, SplitHogMode.SplitNeither, ParamValueVariant.PairPosition2), 1, 0, 0, 1);
+        AssertCorner(Corner(ParamValueVariant.SinglePosition1, SplitHogMode.SplitNeither, ParamValueVariant.TriplePosition3), 0, 1, 1, 0);
+        AssertCorner(Corner(ParamValueVariant.SinglePosition1, SplitHogMode.SplitNeither, ParamValueVariant.QuadPosition4), 1, 1, 0, 0);
+        AssertCorner(Corner(ParamValueVariant.PairPosition2, SplitHogMode.SplitHorizontaly), 0, 0.5f, 1, 1);
+        AssertCorner(Corner(ParamValueVariant.TriplePosition1, SplitHogMode.SplitVertically), 0, 0, 1 / 3f, 1);
+        AssertCorner(Corner(ParamValueVariant.QuadPosition2, SplitHogMode.SplitCross), 0.5f, 0, 1, 0.5f);
+        AssertCorner(Corner(ParamValueVariant.QuadPosition3, SplitHogMode.SplitCross), 0, 0.5f, 0.5f, 1);
+        AssertCorner(Corner(ParamValueVariant.SinglePosition1, SplitHogMode.SplitCross), 0, 0, 1, 1);
+        Assert.Throws<ImpossibleCaseException>(() => Corner(ParamValueVariant.PairPosition1, SplitHogMode.SplitCross));
+        Assert.Throws<ImpossibleCaseException>(() => Corner(ParamValueVariant.PairPosition1, (SplitHogMode)99));
     }
 
     [Fact]
@@ -119,8 +119,8 @@ public class LevelGenerationTests
         var noBanana = new ItemTemplateCollection(new Index2<LevelSet>(1, 1), new List<ItemTemplate> { a, b }, new List<ItemTemplate>(), new List<ItemTemplate>(), new List<ItemTemplate> { a });
         Assert.Same(b, noBanana.GetItem());
         Assert.Throws<Exception>(() => noBanana.GetBananaModeItem());
-        Assert.Equal(new Vector2(0.5f, 0f), b.Coner1);
-        Assert.Equal(new Vector2(1f, 0.5f), b.Coner2);
+        Assert.Equal(new Vector2(0.5f, 0f), b.Corner1);
+        Assert.Equal(new Vector2(1f, 0.5f), b.Corner2);
     }
 
     internal static HogStartSettings Settings(int itemGroupCount, int matchTime)

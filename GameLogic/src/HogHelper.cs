@@ -59,19 +59,19 @@ namespace GameLogic
         /// SplitNeither reads mirrorValue, while the split modes read paramValueVariant. Callers
         /// must supply both, because which one is used depends on the mode.
         /// </summary>
-        public static void GetMaterialTextureCoord(ParamValueVariant paramValueVariant, SplitHogMode splitHogMode, ParamValueVariant mirrorValue, out Vector2 coner1, out Vector2 coner2)
+        public static void GetMaterialTextureCoord(ParamValueVariant paramValueVariant, SplitHogMode splitHogMode, ParamValueVariant mirrorValue, out Vector2 corner1, out Vector2 corner2)
         {
             switch (splitHogMode)
             {
                 case SplitHogMode.SplitNeither:
-                    GetMaterialTextureCoordSingle(mirrorValue, out coner1, out coner2);
+                    GetMaterialTextureCoordSingle(mirrorValue, out corner1, out corner2);
                     break;
                 case SplitHogMode.SplitHorizontaly:
                 case SplitHogMode.SplitVertically:
-                    GetMaterialTextureCoordSplit(paramValueVariant, splitHogMode, out coner1, out coner2);
+                    GetMaterialTextureCoordSplit(paramValueVariant, splitHogMode, out corner1, out corner2);
                     break;
                 case SplitHogMode.SplitCross:
-                    GetMaterialTextureCoordSplitCross(paramValueVariant, out coner1, out coner2);
+                    GetMaterialTextureCoordSplitCross(paramValueVariant, out corner1, out corner2);
                     break;
                 default:
                     throw new ImpossibleCaseException();

@@ -16,8 +16,8 @@ namespace GameLogic
         private readonly MeshRenderer Renderer;
         private readonly MaterialPropertyBlock PropertyBlock = new MaterialPropertyBlock();
         private ItemTemplate ItemTemplate;
-        private Vector2 Coner1 = new Vector2(0f, 0f);
-        private Vector2 Coner2 = new Vector2(1f, 1f);
+        private Vector2 Corner1 = new Vector2(0f, 0f);
+        private Vector2 Corner2 = new Vector2(1f, 1f);
 
         public Item(ItemTemplate itemTemplate, bool monochrome, Transform parent, string name, Material sharedMaterial)
         {
@@ -49,20 +49,20 @@ namespace GameLogic
         /// <summary>
         /// Corners relative to the template's rectangle of the atlas.
         /// </summary>
-        public void SetTextureConer(Vector2 coner1, Vector2 coner2)
+        public void SetTextureCorner(Vector2 corner1, Vector2 corner2)
         {
-            Coner1 = coner1;
-            Coner2 = coner2;
-            var atlas1 = ToAtlas(coner1);
-            var atlas2 = ToAtlas(coner2);
+            Corner1 = corner1;
+            Corner2 = corner2;
+            var atlas1 = ToAtlas(corner1);
+            var atlas2 = ToAtlas(corner2);
             PropertyBlock.SetVector("_Coner", new Vector4(atlas1.x, atlas1.y, atlas2.x, atlas2.y));
             Renderer.SetPropertyBlock(PropertyBlock);
         }
 
-        private Vector2 ToAtlas(Vector2 coner)
+        private Vector2 ToAtlas(Vector2 corner)
         {
-            var size = ItemTemplate.Coner2 - ItemTemplate.Coner1;
-            return new Vector2(ItemTemplate.Coner1.x + coner.x * size.x, ItemTemplate.Coner1.y + coner.y * size.y);
+            var size = ItemTemplate.Corner2 - ItemTemplate.Corner1;
+            return new Vector2(ItemTemplate.Corner1.x + corner.x * size.x, ItemTemplate.Corner1.y + corner.y * size.y);
         }
 
         public void SetModulateColor(Color color)
@@ -87,7 +87,7 @@ namespace GameLogic
         {
             ItemTemplate = itemTemplate;
             Renderer.sharedMaterial = sharedMaterial;
-            SetTextureConer(Coner1, Coner2);
+            SetTextureCorner(Corner1, Corner2);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace GameLogic
             var texture = Renderer.sharedMaterial.mainTexture as Texture2D;
             if (texture == null)
                 return new Color(0f, 0f, 0f, 0f);
-            var atlas = ToAtlas(new Vector2(Coner1.x + texCoord.x * (Coner2.x - Coner1.x), Coner1.y + texCoord.y * (Coner2.y - Coner1.y)));
+            var atlas = ToAtlas(new Vector2(Corner1.x + texCoord.x * (Corner2.x - Corner1.x), Corner1.y + texCoord.y * (Corner2.y - Corner1.y)));
             return texture.GetPixelBilinear(atlas.x, atlas.y);
         }
 

@@ -49,7 +49,7 @@ namespace GameLogic
 
 		private void RefreshMaterialSettings()
 		{
-			HogHelper.GetMaterialTextureCoord(ItemProgress.ItemInfo.SplitValue, ItemProgress.HogProgress.StartSettings.SplitHogMode, ItemProgress.ItemInfo.MirrorValue, out Coner1, out Coner2);
+			HogHelper.GetMaterialTextureCoord(ItemProgress.ItemInfo.SplitValue, ItemProgress.HogProgress.StartSettings.SplitHogMode, ItemProgress.ItemInfo.MirrorValue, out Corner1, out Corner2);
 			ScaleFactor.Set(ItemProgress.HogProgress.StartSettings.ItemScale * HogHelper.GetScaleFactor(ItemProgress.ItemInfo.SizeValue, HogStartSettings.SizeHogModeVariant, HogStartSettings.SplitHogMode, ItemProgress.ItemInfo.Pickable));
 			Alpha.Set(HogHelper.GetAlpha(ItemProgress.HogProgress.StartSettings.AlphaHogMode));
 			Color.Set(ItemProgress.ItemInfo.ItemColorInfo.HueColor);
@@ -60,15 +60,15 @@ namespace GameLogic
 		{
 			// Offset of the texture rectangle's centre from the texture centre, in texture units.
 			// For example, corners (0,0) and (0.5,1) give (-0.25,0).
-			Vector2 offset = (Coner2 + Coner1) / 2f - new Vector2(0.5f, 0.5f);
-			Size = new Vector2(Mathf.Abs(Coner2.x - Coner1.x), Mathf.Abs(Coner2.y - Coner1.y));
+			Vector2 offset = (Corner2 + Corner1) / 2f - new Vector2(0.5f, 0.5f);
+			Size = new Vector2(Mathf.Abs(Corner2.x - Corner1.x), Mathf.Abs(Corner2.y - Corner1.y));
 			// Counteracts the item's per-axis scaling by Size so the bubble child stays round
 			// whatever part of the texture is shown.
 			BubbleScale = new Vector3(1f / Size.x, 1f / Size.y, 1f);
 			// The x offset is negated and the y offset is not, which maps texture offset into
 			// scene offset. RescaleToMaxSize subtracts this value again.
 			Shift = new Vector3(-offset.x * ItemProgress.Scale.x, offset.y * ItemProgress.Scale.y, 0f);
-			Item.SetTextureConer(Coner1, Coner2);
+			Item.SetTextureCorner(Corner1, Corner2);
 		}
 
 		public void OnUpdate(float elapse)
@@ -278,8 +278,8 @@ namespace GameLogic
 		public void RescaleToMaxSize()
 		{
 			PositionMoveable.Set(PositionMoveable.Current - Shift);
-			Coner1 = new Vector2(0f, 0f);
-			Coner2 = new Vector2(1f, 1f);
+			Corner1 = new Vector2(0f, 0f);
+			Corner2 = new Vector2(1f, 1f);
 			Refresh();
 		}
 
@@ -502,9 +502,9 @@ namespace GameLogic
 
 		private readonly IMaterialStorage MaterialStorage;
 
-		private Vector2 Coner1;
+		private Vector2 Corner1;
 
-		private Vector2 Coner2;
+		private Vector2 Corner2;
 
 		private Vector2 Size;
 

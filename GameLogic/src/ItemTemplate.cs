@@ -10,17 +10,17 @@ namespace GameLogic
 	{
 		public readonly string TextureName;
 
-		public readonly Vector2 Coner1;
+		public readonly Vector2 Corner1;
 
-		public readonly Vector2 Coner2;
+		public readonly Vector2 Corner2;
 
 		public int AtlasIndex = -1;
 
-		public ItemTemplate(string textureName, Vector2 coner1, Vector2 coner2)
+		public ItemTemplate(string textureName, Vector2 corner1, Vector2 corner2)
 		{
 			TextureName = textureName;
-			Coner1 = coner1;
-			Coner2 = coner2;
+			Corner1 = corner1;
+			Corner2 = corner2;
 		}
 
 		public ItemTemplate(string textureName)
