@@ -307,14 +307,14 @@ namespace GameLogic
         /// <summary>
         /// Only the two single-axis split modes are accepted; any other mode throws.
         /// </summary>
-        static Vector2 GetCoord(SplitHogMode splitHogMode, float ortogonalDirection, float splitDirection)
+        static Vector2 GetCoord(SplitHogMode splitHogMode, float orthogonalDirection, float splitDirection)
         {
             switch (splitHogMode)
             {
                 case SplitHogMode.SplitHorizontaly:
-                    return new Vector2(ortogonalDirection, splitDirection);
+                    return new Vector2(orthogonalDirection, splitDirection);
                 case SplitHogMode.SplitVertically:
-                    return new Vector2(splitDirection, ortogonalDirection);
+                    return new Vector2(splitDirection, orthogonalDirection);
                 default:
                     throw new ImpossibleCaseException();
             }
@@ -336,7 +336,7 @@ namespace GameLogic
         /// Indices are computed from Count on every step, so changing the list while enumerating
         /// breaks the order or throws.
         /// </summary>
-        public static IEnumerable<T> TraverceBack<T>(this List<T> list)
+        public static IEnumerable<T> TraverseBack<T>(this List<T> list)
         {
             foreach (var i in list.Count.Traverse())
             {

@@ -39,7 +39,7 @@ namespace GameLogic
 
 		private static float GetCoord(int value, int max)
 		{
-			return (float)value / (float)max;
+			return (float)value / max;
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace GameLogic
 {
@@ -57,10 +58,10 @@ namespace GameLogic
 				// The level number is logged only once, before the first atlas is recorded.
 				if (!LastUsedAtlasIndex.Any())
 				{
-					global::UnityEngine.Debug.Log("LEVEL: " + string.Format("{0}.{1}", GameLogic.SetInfoHelper.GetEpisodeIndex(LevelIndex).Value, GameLogic.SetInfoHelper.GetSublevelIndex(LevelIndex).Value));
+					Debug.Log("LEVEL: " + string.Format("{0}.{1}", SetInfoHelper.GetEpisodeIndex(LevelIndex).Value, SetInfoHelper.GetSublevelIndex(LevelIndex).Value));
 				}
 				LastUsedAtlasIndex.Add(itemTemplate.AtlasIndex);
-				global::UnityEngine.Debug.Log("USED ATLAS INDEX: " + itemTemplate.AtlasIndex);
+				Debug.Log("USED ATLAS INDEX: " + itemTemplate.AtlasIndex);
 			}
 			return itemTemplate;
 		}
