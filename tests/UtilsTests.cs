@@ -256,7 +256,7 @@ public class UtilsTests
     public void ProcessesRunInSequenceOrTogether()
     {
         var log = new List<float>();
-        var sequence = new[] { Helper.Delay(1f), Helper.Delay(1f, log.Add) }.Sequense();
+        var sequence = new[] { Helper.Delay(1f), Helper.Delay(1f, log.Add) }.Sequence();
         Assert.False(sequence(0.6f));
         Assert.False(sequence(0.6f));
         Assert.False(sequence(0.6f));

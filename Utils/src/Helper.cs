@@ -82,7 +82,7 @@ namespace Utils
         /// leftover time is not carried over. The first step is selected here, eagerly, before any
         /// call.
         /// </summary>
-        public static ProcessDelegate Sequense(this IEnumerable<ProcessDelegate> processList)
+        public static ProcessDelegate Sequence(this IEnumerable<ProcessDelegate> processList)
         {
             var processEnumerator = processList.GetEnumerator();
             processEnumerator.MoveNext();
@@ -271,7 +271,7 @@ namespace Utils
             }
 
             if (!init)
-                throw new Exception("Optimiezer. List is empty");
+                throw new Exception("Optimizer. List is empty");
 
             return result;
         }

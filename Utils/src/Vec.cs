@@ -3,7 +3,7 @@ using System;
 namespace Utils
 {
     /// <summary>
-    /// Value type, so every method works on a copy; only LightCorect changes the instance it is
+    /// Value type, so every method works on a copy; only LightCorrect changes the instance it is
     /// called on.
     /// </summary>
     public struct Vec : IGetValue<Vec>
@@ -55,7 +55,7 @@ namespace Utils
         /// Sets both axes to the mean of their magnitudes and keeps each sign, so (3, -1) becomes
         /// (2, -2).
         /// </summary>
-        public void LightCorect()
+        public void LightCorrect()
         {
             var normVal = (Math.Abs(X) + Math.Abs(Y)) / 2;
             X = normVal * Math.Sign(X);
@@ -72,20 +72,20 @@ namespace Utils
             return new Vec(Y, -X);
         }
 
-        public double LenghtSquare()
+        public double LengthSquare()
         {
             return X * X + Y * Y;
         }
 
-        public double Lenght()
+        public double Length()
         {
-            return Math.Sqrt(LenghtSquare());
+            return Math.Sqrt(LengthSquare());
         }
 
         public Vec NormVec()
         {
             // A zero vector has length 0, so the result is NaN in both axes.
-            return Mult(1 / Lenght());
+            return Mult(1 / Length());
         }
 
         public static Vec GetAxisX(double rotation)
